@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DeckHolder : MonoBehaviour
+{
+    public string owner { get; set; } = "";
+}
