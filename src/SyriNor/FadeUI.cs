@@ -111,7 +111,7 @@ namespace SyriNor
             }
         }
 
-        public void FadeInOut(Action onDone)
+        public void FadeInOut(Action onDone = null)
         {
             isInOut = true;
             onFadeInOut = onDone;
@@ -119,7 +119,7 @@ namespace SyriNor
             SetShowing(true);
         }
 
-        public void FadeIn(Action onDone)
+        public void FadeIn(Action onDone = null)
         {
             gameObject.SetActive(true);
             if (onDone != null) hasActionInQue = true;
