@@ -155,7 +155,7 @@ namespace UnityEngine
             if (!done) Console.WriteLine("? " + line);
         }
 
-        // The player: commands from input, one a line, between frames paced to real time, until the input ends.
+        // The player: frames paced to real time, and between them the commands from input, one a line, until the input ends.
         public static void Run(TextReader input)
         {
             var commands = new ConcurrentQueue<string>();
@@ -170,8 +170,8 @@ namespace UnityEngine
             double start = Time.now;
             while (!ended || !commands.IsEmpty)
             {
-                while (commands.TryDequeue(out string line)) Command(line);
                 Step();
+                while (commands.TryDequeue(out string line)) Command(line);
                 double ahead = Time.now - start - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
