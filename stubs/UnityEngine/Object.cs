@@ -53,11 +53,6 @@ namespace UnityEngine
             if ((object)o != null) Engine.destroyQueue.Add(o);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             T copy = Instantiate(original, parent);
