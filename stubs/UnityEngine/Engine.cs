@@ -155,7 +155,7 @@ namespace UnityEngine
             if (!done) Console.WriteLine("? " + line);
         }
 
-        // The player: frames paced to real time, and between them the commands from input, one a line, until the input ends.
+        // The player: frames paced to real time, and after each a command from input, one a line, until the input ends.
         public static void Run(TextReader input)
         {
             var commands = new ConcurrentQueue<string>();
@@ -171,7 +171,7 @@ namespace UnityEngine
             while (!ended || !commands.IsEmpty)
             {
                 Step();
-                while (commands.TryDequeue(out string line)) Command(line);
+                if (commands.TryDequeue(out string line)) Command(line);
                 double ahead = Time.now - start - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
