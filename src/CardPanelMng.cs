@@ -139,7 +139,7 @@ public class CardPanelMng : MonoBehaviour
         }
         else
         {
-            openHeight = height / 2 - panelHeight + noHitHeight;
+            openHeight = height / 2 - panelHeight;
             
         }
         position = openHeight;

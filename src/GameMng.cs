@@ -68,7 +68,7 @@ public class GameMng : MonoBehaviour
         yield return new WaitForSeconds(1f);
 
         // DECLARED TURN STARTER
-        netMng.StartTurn(0);
+        if (selfRole == 0) netMng.StartTurn(0);
 
         // score init
         selfScore = 0;

@@ -218,7 +218,7 @@ public class NetMng : MonoBehaviourPunCallbacks
 
     public void StartGame()
     {
-        photonView.RPC("ReceiveFirstCash", RpcTarget.All, hostName, int.Parse(cashInput.text));
+        photonView.RPC("ReceiveFirstCash", RpcTarget.All, hostName, int.TryParse(cashInput.text, out int cash) ? cash : warehouse.firstCash);
         RandomizeRole();
         photonView.RPC("ActivateGame", RpcTarget.All, hostName);
         Debug.Log("Ended Start Game Procedure");

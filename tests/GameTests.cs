@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 // Jobs of two to four players, each an example process sharing a server stand-in.
@@ -56,6 +59,11 @@ public class GameTests
     public void StartingDealsRolesCashChipsAndCards()
     {
         using var table = new Table();
+        // The server's messages as one more client hears them: one player, not each, starts the first turn.
+        int turnStarts = 0;
+        using var watcher = new TcpClient("localhost", table.port);
+        var messages = new StreamReader(watcher.GetStream());
+        _ = Task.Run(() => { for (string m; (m = messages.ReadLine()) != null;) if (m.StartsWith("[\"RpcStartTurn\"")) Interlocked.Increment(ref turnStarts); });
         table.Start(300);
         (Player turn, _) = table.OnTurn();
         foreach (Player p in table.players)
@@ -67,6 +75,7 @@ public class GameTests
             Assert.NotNull(Screen.Line(screen, "Savings(Clone)"));
             Assert.Equal(p == turn ? Table.OwnTurn : turn.name + " のターンです。", Screen.Text(screen, "TurnText"));
         }
+        Assert.Equal(1, turnStarts);
 
         Player other = table.players.First(p => p != turn);
         string chip = Screen.Hand(other.Show())[0];
