@@ -22,7 +22,7 @@ public class Chip : MonoBehaviour, IPointerDownHandler
     [SerializeField] bool isStaged = false;
     [SerializeField] bool interactable = false;
     static float stageMoveHeight = 15f;
-    static int sttcid = 0;
+    static int nextId = 0;
     HandMng handManager;
 
     private Vector3 position;
@@ -48,7 +48,7 @@ public class Chip : MonoBehaviour, IPointerDownHandler
     public void Init(ChipData cd)
     {
         killSwitch = false;
-        id = sttcid; sttcid++;
+        id = nextId; nextId++;
         chipData = cd;
         GetComponent<Image>().sprite = chipData.img;
     }
@@ -56,7 +56,7 @@ public class Chip : MonoBehaviour, IPointerDownHandler
     public void Init(ChipData cd, HandMng hand, TurnMng turn)
     {
         killSwitch = false;
-        id = sttcid; sttcid++;
+        id = nextId; nextId++;
         chipData = cd;
         GetComponent<Image>().sprite = chipData.img;
         handManager = hand;
