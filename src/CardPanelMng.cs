@@ -113,9 +113,9 @@ public class CardPanelMng : MonoBehaviour
         {
             for (int j = 0; j < 3; j++)
             {
-                GameObject gg = Instantiate(warehouse.cardDeck[i, j], cardPositions[i].position, Quaternion.identity, cardParent);
-                gg.GetComponent<RectTransform>().sizeDelta = new Vector2(cardWidth, cardHeight);
-                cards[i, j] = gg.GetComponent<Card>();
+                GameObject go = Instantiate(warehouse.cardDeck[i, j], cardPositions[i].position, Quaternion.identity, cardParent);
+                go.GetComponent<RectTransform>().sizeDelta = new Vector2(cardWidth, cardHeight);
+                cards[i, j] = go.GetComponent<Card>();
                 if (cards[i,j] == null) Debug.LogError("Cards [ " + i.ToString() + ", " + j.ToString() + " ] is null!");
                 cards[i, j].Display(i == selectedGenre);
                 cards[i, j].Init(turnMng);

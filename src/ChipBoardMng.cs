@@ -71,8 +71,8 @@ public class ChipBoardMng : MonoBehaviour
 
     public void PutChip(ChipData cd, Vector3 position, string owner)
     {
-        GameObject gg = Instantiate(ChipPrefab, position, Quaternion.identity, canvas);
-        Chip chip = gg.GetComponent<Chip>();
+        GameObject go = Instantiate(ChipPrefab, position, Quaternion.identity, canvas);
+        Chip chip = go.GetComponent<Chip>();
         chip.Init(cd);
         PutChip(chip, owner);
     }
