@@ -134,7 +134,7 @@ public class NetMng : MonoBehaviourPunCallbacks
     }
 
     [PunRPC]
-    public void AcceptMember(string host, string player)//AcceptMember\r\n=>JoinInit\r\n=>RefleshStatsw
+    public void AcceptMember(string host, string player)//AcceptMember => JoinInit => RefleshStats
     {
         if (!isHosting) return;
         if (host == warehouse.playerName)
@@ -232,9 +232,9 @@ public class NetMng : MonoBehaviourPunCallbacks
         roleList[1] = roleList[0] + Random.Range(1,3);
         roleList[1] %= 3;
 
-        int br = roleList[0] + roleList[1];
+        int sum = roleList[0] + roleList[1];
         
-        switch(br)
+        switch(sum)
         {
             case 1: //merge(1,2) =0(1 from 2) field(1st is index 2nd is the value)
                 roleList[2] = 2;
