@@ -114,8 +114,7 @@ public class TurnMng : MonoBehaviour
         if(hitCard is InfoCard)
         {
             InfoCard ic = hitCard as InfoCard;
-            int x = ic.GetScore(chipStatus);
-            int cash = x;
+            int cash = ic.GetScore(chipStatus);
             if (gameMng.GetCash() < cash) cash = gameMng.GetCash();//if you don't have. you take the remaining amount of money.
             netMng.TakeCash(cash);
             gameMng.AddSelfScore(cash);
